@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Damage : MonoBehaviour
+{
+    [Header("Damage"), Tooltip("This entity's damage points.")]
+    public int DamagePoints = 20;
+    [System.NonSerialized]
+    public GameObject Vehicle;
+    [System.NonSerialized]
+    public GameObject DamageDealer;
+
+    public delegate void OnDamageDealtDelegate();
+    public OnDamageDealtDelegate m_onDamageDealtDelegate;
+
+    /// <summary>
+    /// The target applies its own vulnerability and alive checks. The dealt notification fires
+    /// whether or not damage was taken.
+    /// </summary>
+    public void DealDamage(Health target)
+    {
+        target.TakeDamage(this);
+        OnDamageDealt();
+    }
+
+    public virtual void OnDamageDealt()
+    {
+        // Invoked without a null check, so a delegate must be assigned before DealDamage is
+        // called.
+        m_onDamageDealtDelegate();
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Specialises AncestorWithComponent for Player.
+/// </summary>
+public class PlayerReference : AncestorWithComponent<Player>
+{
+
+}
