@@ -9,7 +9,7 @@ public enum Event {
     /// Values are serialized by number, so new entries go at the end; reordering would change
     /// events already saved in scenes.
     /// </summary>
-    Void,
+    None,
     EndWaveA1Event,
     EndWaveB1Event,
     EndWaveB2Event,
