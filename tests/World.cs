@@ -1,10 +1,12 @@
-using System.Reflection;
+using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Small objects built in a test, on a fresh engine.</summary>
+/// <summary>Runs the start (example/) on a fresh engine, and small objects built in a test.</summary>
 static class World
 {
     public static void Reset()
@@ -14,37 +16,41 @@ static class World
         Dreamer.Instances.Clear();
     }
 
-    public static void Frames(int count)
+    /// <summary>A new run of the program, in scene 0.</summary>
+    public static string Start()
     {
-        for (int i = 0; i < count; i++)
-            EngineLoop.Frame();
+        Reset();
+        return Capture(Program.Start);
     }
 
-    /// <summary>Sets a serialized field, private ones too, as Unity's deserialisation would.</summary>
-    public static void Set(object target, string field, object value)
+    /// <summary>A new run, in the main scene once its intro is over.</summary>
+    public static void MainScene()
     {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+        Start();
+        SceneManager.LoadScene(Scenes.MainScene);
+        Play("frames 101");
+    }
+
+    /// <summary>Plays input lines as the program reads them and returns what it printed.</summary>
+    public static string Play(params string[] lines) => Capture(() => lines.ToList().ForEach(Program.Do));
+
+    static string Capture(System.Action action)
+    {
+        TextWriter console = System.Console.Out;
+        var output = new StringWriter();
+        System.Console.SetOut(output);
+        try
         {
-            FieldInfo info = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
+            action();
         }
-        throw new System.MissingFieldException(target.GetType().Name, field);
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
-    public static AudioClip Clip(float seconds) => AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false);
+    public static void Frames(int count) => Play("frames " + count);
 
-    public static AudioUtility Audio()
-    {
-        var audio = new GameObject("AudioUtility");
-        audio.SetActive(false);
-        var utility = audio.AddComponent<AudioUtility>();
-        utility.DefaultAudioSource = audio.AddComponent<AudioSource>();
-        audio.AddComponent<DontDestroyOnLoad>();
-        audio.SetActive(true);
-        return utility;
-    }
+    public static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
 }

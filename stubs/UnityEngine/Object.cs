@@ -49,6 +49,9 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) =>
             GameObject.s_all.Where(g => g.activeInHierarchy).SelectMany(g => g.m_components).FirstOrDefault(type.IsInstanceOfType);
 
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
+            GameObject.s_all.Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.m_components.OfType<T>()).ToArray();
+
         static GameObject Clone(GameObject original, Transform parent, Vector3 position, Quaternion rotation, bool world)
         {
             var map = new Dictionary<Object, Object>();

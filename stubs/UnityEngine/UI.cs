@@ -79,6 +79,7 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         public string text { get; set; } = "";
+        public Color color { get; set; } = Color.white;
     }
 }
 
