@@ -69,7 +69,7 @@ public class CoffeeFilterGenerator : MonoBehaviour
         Generate();
     }
 
-    void Generate()
+    public void Generate()
     {
         m_halfFootWidth = m_footWidth / 2;
         m_halfHeadWidth = m_headWidth / 2;

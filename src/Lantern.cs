@@ -191,7 +191,7 @@ public class Lantern : MonoBehaviour
 
         // if the player is in front of a wall, set the drop position behind him
         RaycastHit hit;
-        if (Physics.Raycast(playerPosition, raycastDirection, out hit, raycastLength, Layers.Wall))
+        if (Physics.Raycast(playerPosition, raycastDirection, out hit, raycastLength, 1 << Layers.Wall))
         {
             return playerPosition - raycastDirection;
         }

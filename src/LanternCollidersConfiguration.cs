@@ -49,6 +49,7 @@ public class LanternCollidersConfiguration : MonoBehaviour
                 coffeFilterGenerator.HeadWidth = m_headWidth;
                 // The slopes array is shared by reference with every generator.
                 coffeFilterGenerator.LeftHalfHeadSlopes = m_leftHalfHeadSlopes;
+                coffeFilterGenerator.Generate();
             }
             m_mustUpdate = false;
         }
@@ -86,6 +87,7 @@ public class LanternCollidersConfiguration : MonoBehaviour
             coffeFilterGenerator.BodyLength = lanternPercentageHealth * m_bodyLength;
             coffeFilterGenerator.FootWidth = lanternPercentageHealth * m_footWidth;
             coffeFilterGenerator.HeadWidth = lanternPercentageHealth * m_headWidth;
+            coffeFilterGenerator.Generate();
         }
     }
 }

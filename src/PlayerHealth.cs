@@ -75,7 +75,7 @@ public class PlayerHealth : Health
         AudioUtility.Instance.PlayRandomClip(m_audioSource, m_onDeathAudioClips, () =>
         {
             gameObject.SetActive(false);
-        }, 0f);
+        }, -1f);
         m_animator.SetTrigger("Die");
     }
 

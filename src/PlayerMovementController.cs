@@ -104,9 +104,9 @@ public class PlayerMovementController : MonoBehaviour
         float turnHorizontal = Input.GetAxis(m_playerInputDefinition.m_inputRotationHorizontal);
         float turnVertical = Input.GetAxis(m_playerInputDefinition.m_inputRotationVertical);
 
-        // Both axes must exceed 0.01, so a push along a single axis keeps the last facing.
+        // Either axis past 0.01 turns; a stick at rest keeps the last facing.
         // Atan2(x, z) in degrees gives the yaw: stick right (1, 0) gives 90.
-        if (Math.Abs(turnHorizontal) > 0.01f && Math.Abs(turnVertical) > 0.01f)
+        if (Math.Abs(turnHorizontal) > 0.01f || Math.Abs(turnVertical) > 0.01f)
         {
             float angle = Mathf.Atan2(turnHorizontal, turnVertical) * 180 / Mathf.PI;
             transform.localEulerAngles = new Vector3(0, angle, 0);

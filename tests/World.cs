@@ -28,7 +28,7 @@ static class World
     {
         Start();
         SceneManager.LoadScene(Scenes.MainScene);
-        Play("frames 101");
+        Play("frames 102");
     }
 
     /// <summary>Plays input lines as the program reads them and returns what it printed.</summary>
@@ -50,7 +50,11 @@ static class World
         return output.ToString();
     }
 
-    public static void Frames(int count) => Play("frames " + count);
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+            EngineLoop.Frame();
+    }
 
     public static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
 }
