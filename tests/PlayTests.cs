@@ -97,6 +97,11 @@ public class PlayTests
         Assert.Equal(100, lit.HealthPoints);
         World.Frames(1);
         Assert.Equal(50, lit.HealthPoints);
+
+        World.Play("press Fire2", "frames 1", "release Fire2", "frames 10");
+        Assert.False(lit);
+        Assert.Equal(10, Find("Player2").GetComponent<Score>().ScorePoints);
+        Assert.Contains("audio AudioUtility: NightmareDeath", World.Play("state"));
     }
 
     [Fact]

@@ -211,9 +211,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random s_random = new System.Random();
-
-        public static void InitState(int seed) => s_random = new System.Random(seed);
+        static readonly System.Random s_random = new System.Random();
 
         /// <summary>The maximum is left out.</summary>
         public static int Range(int min, int max) => max <= min ? min : s_random.Next(min, max);
