@@ -58,13 +58,14 @@ public static class Program
     static bool Command(string[] words)
     {
         string name = words.Length > 1 ? words[1] : null;
+        MenuButton button = GameObject.Find(name ?? "")?.GetComponent<MenuButton>();
         switch (words[0])
         {
             case "frames" when words.Length == 2 && int.TryParse(name, out int count):
                 for (int i = 0; i < count && !s_quit; i++)
                     EngineLoop.Frame();
                 return true;
-            case "axis" when words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float value):
+            case "axis" when words.Length == 3 && Number(words[2], out float value):
                 Input.SetAxis(name, value);
                 return true;
             case "press" when name != null:
@@ -73,7 +74,7 @@ public static class Program
             case "release" when name != null:
                 Input.Release(name);
                 return true;
-            case "mouse" when words.Length == 3 && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float y):
+            case "mouse" when words.Length == 3 && Number(words[1], out float x) && Number(words[2], out float y):
                 Input.mousePosition = new Vector3(x, y, 0);
                 return true;
             case "joystick":
@@ -83,11 +84,11 @@ public static class Program
                 MethodInfo handler = typeof(MenuButtonsActions).GetMethod("On" + name + "ButtonClicked");
                 handler?.Invoke(Object.FindObjectOfType(typeof(MenuButtonsActions)), null);
                 return handler != null;
-            case "hover" when GameObject.Find(name ?? "")?.GetComponent<MenuButton>() != null:
-                GameObject.Find(name).GetComponent<MenuButton>().OnPointerEnter(new PointerEventData());
+            case "hover" when button != null:
+                button.OnPointerEnter(new PointerEventData());
                 return true;
-            case "leave" when GameObject.Find(name ?? "")?.GetComponent<MenuButton>() != null:
-                GameObject.Find(name).GetComponent<MenuButton>().OnPointerExit(new PointerEventData());
+            case "leave" when button != null:
+                button.OnPointerExit(new PointerEventData());
                 return true;
             case "state" when words.Length == 1:
                 State();
@@ -95,6 +96,8 @@ public static class Program
         }
         return false;
     }
+
+    static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
     #region The screen's stand-in
 

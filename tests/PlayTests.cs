@@ -10,13 +10,6 @@ public class PlayTests
     static string Line(string state, string start) => state.Split('\n').First(l => l.StartsWith(start));
     static int Shots() => Object.FindObjectsOfType<Projectile>().Length;
 
-    static Damage Hit(int points)
-    {
-        var damage = new GameObject("Hit").AddComponent<Damage>();
-        damage.DamagePoints = points;
-        return damage;
-    }
-
     [Fact]
     public void Job4_AxesMoveThePlayer_WithFootstepsBySurface_SnowSlowsAndInsideRestores_NothingMovesWhileBusy()
     {
@@ -169,7 +162,7 @@ public class PlayTests
         Light spot = Find("SpotLight0").GetComponent<Light>();
         Assert.Contains("range=10 area=6x8", World.Play("state"));
 
-        lantern.GetComponent<Health>().TakeDamage(Hit(50));
+        lantern.GetComponent<Health>().TakeDamage(World.Hit(50));
         Assert.Equal(255f, spot.color.r);
         string hit = World.Play("frames 5", "state");
         Assert.Contains("range=5 area=3x4", hit);
@@ -178,7 +171,7 @@ public class PlayTests
         lantern.GetComponent<Health>().Heal(25);
         Assert.Contains("range=7.5 area=4.5x6", World.Play("frames 1", "state"));
 
-        lantern.GetComponent<Health>().TakeDamage(Hit(100));
+        lantern.GetComponent<Health>().TakeDamage(World.Hit(100));
         World.Play("frames 1");
         Assert.Equal(0.5f, lantern.transform.position.y);
         Assert.Equal(90f, lantern.transform.rotation.eulerAngles.x, 1);
@@ -230,14 +223,14 @@ public class PlayTests
         girl.position = new Vector3(-1, 0, -1);
         World.Play("frames 1", "press Action1", "frames 30");
 
-        health.TakeDamage(Hit(20));
+        health.TakeDamage(World.Hit(20));
         Assert.False(Lantern.Instance.IsBeingCarried);
         Assert.False(girl.Find("Indicator").GetComponent<MeshRenderer>().enabled);
         string hit = World.Play("state");
         Assert.Contains("audio PeasantGirl: PlayerHit", hit);
         Assert.Contains("text PlayerHealthText: Player health : 80", hit);
 
-        health.TakeDamage(Hit(100));
+        health.TakeDamage(World.Hit(100));
         Assert.Contains("busy=True active=True", World.Play("frames 1", "state"));
         World.Play("frames 48");
         Assert.True(girl.gameObject.activeSelf);
@@ -250,7 +243,7 @@ public class PlayTests
     {
         World.MainScene();
         Health lantern = Lantern.Instance.GetComponent<Health>();
-        lantern.TakeDamage(Hit(50));
+        lantern.TakeDamage(World.Hit(50));
         GameObject collectible = Object.Instantiate(World.Find("LanternHealCollectible"), new Vector3(-3, 0, 0), Quaternion.identity);
         World.Frames(2);
         Assert.Equal(75, lantern.HealthPoints);

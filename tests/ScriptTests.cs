@@ -87,7 +87,7 @@ public class ScriptTests
 
         var target = new GameObject("Target").AddComponent<Health>();
         target.IsVulnerable = true;
-        var damage = new GameObject("Dealer").AddComponent<Damage>();
+        Damage damage = World.Hit(20);
         int dealt = 0;
         damage.m_onDamageDealtDelegate = () => dealt++;
         damage.DealDamage(target);
@@ -111,8 +111,7 @@ public class ScriptTests
         health.IsVulnerable = true;
         int deaths = 0;
         health.AddOnDeathDelegate(damage => deaths++);
-        var hit = new GameObject("Hit").AddComponent<Damage>();
-        hit.DamagePoints = 50;
+        Damage hit = World.Hit(50);
 
         health.TakeDamage(hit);
         health.TakeDamage(hit);

@@ -56,5 +56,12 @@ static class World
             EngineLoop.Frame();
     }
 
+    public static Damage Hit(int points)
+    {
+        var damage = new GameObject("Hit").AddComponent<Damage>();
+        damage.DamagePoints = points;
+        return damage;
+    }
+
     public static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
 }
