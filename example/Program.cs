@@ -110,6 +110,9 @@ public static class Program
     static void State()
     {
         Console.WriteLine($"scene {s_scene} t={F(Time.time)}");
+        if (s_scene == Scenes.MainScene)
+            Console.WriteLine($"intro={On(((GameObject)Field(GameManager.Instance, "m_intro")).activeSelf)} level={On(((GameObject)Field(GameManager.Instance, "m_level")).activeSelf)}" +
+                $" light={F(((Light[])Field(GameManager.Instance, "m_mainLights"))[0].intensity)}");
         foreach (Text text in Object.FindObjectsOfType<Text>())
             Console.WriteLine($"text {text.name}: {text.text} color={F(text.color)}");
         foreach (TextMeshPro text in Object.FindObjectsOfType<TextMeshPro>())
@@ -120,13 +123,14 @@ public static class Program
             Console.WriteLine($"player {player.name} pos={F(t.position)} yaw={F(t.rotation.eulerAngles.y)} hp={player.GetComponent<PlayerHealth>().HealthPoints}" +
                 $" score={player.GetComponent<Score>().ScorePoints} carrying={player.GetComponent<PlayerLanternInteractions>().IsCarryingLantern}" +
                 $" busy={player.GetComponent<Animator>().GetBool("IsBusy")} active={player.gameObject.activeSelf}" +
-                $" speed={F((float)Field(player.GetComponent<PlayerMovementController>(), "m_movementSpeed"))}");
+                $" speed={F((float)Field(player.GetComponent<PlayerMovementController>(), "m_movementSpeed"))}" +
+                $" indicator={F(t.Find("Indicator").GetComponent<MeshRenderer>().material.color)}");
         }
         if (Lantern.Instance)
         {
             Lantern lantern = Lantern.Instance;
             Light spot = lantern.transform.Find("SpotLight0").GetComponent<Light>();
-            Bounds area = lantern.GetComponentInChildren<MeshFilter>().mesh.bounds;
+            Bounds area = lantern.GetComponentsInChildren<MeshFilter>(true)[0].mesh.bounds;
             Console.WriteLine($"lantern pos={F(lantern.transform.position)} hp={lantern.GetComponent<Health>().HealthPoints} carried={lantern.IsBeingCarried}" +
                 $" lights={On(spot.enabled)} range={F(spot.range)} area={F(area.size.x)}x{F(area.size.y)}");
         }

@@ -22,7 +22,7 @@ public class PlayTests
         Assert.Contains("audio PeasantGirl: FootstepInside", walking);
         Assert.Contains("audio Player2: FootstepSnow", walking);
 
-        Assert.EndsWith("speed=5", Line(World.Play("axis Horizontal2 -1", "frames 80", "state"), "player Player2"));
+        Assert.Contains(" speed=5 ", Line(World.Play("axis Horizontal2 -1", "frames 80", "state"), "player Player2"));
 
         girl.GetComponent<Animator>().SetBool("IsBusy", true);
         float x = girl.position.x;

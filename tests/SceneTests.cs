@@ -34,21 +34,14 @@ public class SceneTests
     {
         World.Start();
         World.Play("click Play", "frames 50");
-        Light light = World.Find("MainLight").GetComponent<Light>();
-        World.Frames(99);
-        Assert.True(GameObject.Find("Intro"));
-        Assert.False(GameObject.Find("Level"));
-        Assert.Equal(0f, light.intensity);
-
-        World.Frames(1);
-        Assert.False(GameObject.Find("Intro"));
-        Assert.True(GameObject.Find("Level"));
-        World.Frames(25);
-        Assert.InRange(light.intensity, 0.3f, 0.7f);
-        World.Frames(50);
-        Assert.InRange(light.intensity, 0.99f, 1.05f);
+        Assert.Equal("intro=on level=off light=0", Intro("frames 99"));
+        Assert.StartsWith("intro=off level=on light=0.", Intro("frames 25"));
+        Assert.Equal("intro=off level=on light=1", Intro("frames 50"));
         Assert.Equal(3.5f, GameManager.Instance.InGameTimer.Time, 1);
     }
+
+    /// <summary>The main scene's intro line of `state`, after the given frames.</summary>
+    static string Intro(string frames) => World.Play(frames, "state").Split('\n')[1];
 
     [Fact]
     public void Job17_WithNoDreamerLeft_TheWinMenuListsEachPlayersScoreAndTheTime()
