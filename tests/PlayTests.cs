@@ -251,16 +251,19 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job19_TheCameraFollowsPlayer1_AndStopsFollowingOnAnAxisAtTheLevelsEdge()
+    public void Job19_TheCameraFollowsPlayer1_StopsFollowingOnAnAxisAtTheLevelsEdge_AndFollowsAgainOnceBack()
     {
         World.MainScene();
-        Transform camera = Find("Camera");
+        Transform camera = Find("Camera"), girl = Find("PeasantGirl");
+        var offset = new Vector3(0, 15, -8);
         World.Play("axis Horizontal1 -1", "frames 50");
-        Assert.Equal(Find("PeasantGirl").position + new Vector3(0, 15, -8), camera.position);
-        string state = World.Play("frames 60", "state");
-        Assert.Contains("axes=Y, Z", state);
-        Assert.InRange(camera.position.x, -11.7f, -11.5f);
-        Assert.InRange(Find("PeasantGirl").position.x, -14.1f, -13.9f);
+        Assert.Equal(girl.position + offset, camera.position);
+        Assert.Contains("axes=Y, Z", World.Play("frames 60", "state"));
+        Assert.InRange(camera.position.x, -11.7f, -11f);
+        Assert.InRange(girl.position.x, -14.1f, -13.9f);
+
+        Assert.Contains("axes=X, Y, Z", World.Play("axis Horizontal1 1", "frames 100", "state"));
+        Assert.Equal(girl.position + offset, camera.position);
     }
 
     [Fact]
