@@ -24,8 +24,6 @@ public class Damage : MonoBehaviour
 
     public virtual void OnDamageDealt()
     {
-        // Invoked without a null check, so a delegate must be assigned before DealDamage is
-        // called.
-        m_onDamageDealtDelegate();
+        m_onDamageDealtDelegate?.Invoke();
     }
 }

@@ -106,9 +106,10 @@ public class Nightmare : MonoBehaviour
         }
 
         // Vulnerability is forced on so the delayed damage is not rejected if the light left
-        // during the knock-back.
+        // during the knock-back, then set back to whether a light still overlaps.
         m_health.IsVulnerable = true;
         m_health.TakeDamage(damage);
+        m_health.IsVulnerable = m_vulnerableLayersInCollision > 0;
         m_navMeshAgent.enabled = true;
         m_isStunned = false;
     }

@@ -85,11 +85,14 @@ public class PlayTests
             before = lit.transform.position;
             World.Frames(1);
         }
+        lantern.position = new Vector3(-10, 0.25f, -10);
         World.Frames(3);
         Assert.Equal(3f, Vector3.Distance(before, lit.transform.position), 2);
         Assert.Equal(100, lit.HealthPoints);
         World.Frames(1);
         Assert.Equal(50, lit.HealthPoints);
+        Assert.False(lit.IsVulnerable);
+        lantern.position = new Vector3(3, 0.25f, -1);
 
         World.Play("press Fire2", "frames 1", "release Fire2", "frames 10");
         Assert.False(lit);

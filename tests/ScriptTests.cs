@@ -88,12 +88,13 @@ public class ScriptTests
         var target = new GameObject("Target").AddComponent<Health>();
         target.IsVulnerable = true;
         Damage damage = World.Hit(20);
+        damage.DealDamage(target);
         int dealt = 0;
         damage.m_onDamageDealtDelegate = () => dealt++;
         damage.DealDamage(target);
         target.IsVulnerable = false;
         damage.DealDamage(target);
-        Assert.Equal(80, target.HealthPoints);
+        Assert.Equal(60, target.HealthPoints);
         Assert.Equal(2, dealt);
 
         var score = damage.gameObject.AddComponent<Score>();
