@@ -27,13 +27,11 @@ public class EliteNightmare : MonoBehaviour
         // Only walls straight ahead within the perception distance are detected.
         if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out m_hit, m_perceptionDistance))
         {
-            // Looks the wall up by name, so another object with the same name may be found
-            // instead.
-            GameObject wall = GameObject.Find(m_hit.collider.gameObject.name);
+            GameObject wall = m_hit.collider.gameObject;
             // Zero-size box colliders are ignored.
             if (wall != null && wall.tag == "Obstacles" && wall.GetComponent<BoxCollider>() != null && wall.GetComponent<BoxCollider>().size != Vector3.zero)
             {
-                m_gameObjectCarve.Add(GameObject.Find(m_hit.collider.gameObject.name));
+                m_gameObjectCarve.Add(wall);
                 wall.GetComponent<BoxCollider>().enabled = false;
                 wall.GetComponent<NavMeshObstacle>().enabled = false;
 

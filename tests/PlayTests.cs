@@ -189,6 +189,10 @@ public class PlayTests
         Assert.Contains("wall WallEast collider=off", World.Play("frames 1", "state"));
         Assert.Contains("wall WallEast collider=off", World.Play("frames 140", "state"));
         Assert.Contains("wall WallEast collider=on", World.Play("frames 20", "state"));
+
+        World.Find("WallWest").name = "WallEast";
+        Object.Instantiate(World.Find("EliteNightmare"), new Vector3(-6, 0, 9), Quaternion.LookRotation(-Vector3.forward));
+        Assert.Contains("wall WallEast collider=on\nwall WallEast collider=off", World.Play("frames 1", "state"));
     }
 
     [Fact]
