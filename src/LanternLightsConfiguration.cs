@@ -51,8 +51,8 @@ public class LanternLightsConfiguration : MonoBehaviour
         foreach (var light in GetComponentsInChildren<Light>())
         {
             // Only lights enabled at Awake are driven; the body point light is kept apart as the
-            // death indicator.
-            if (light.enabled && light != m_bodyPointLight)
+            // death indicator, and the configuration light as the template.
+            if (light.enabled && light != m_bodyPointLight && light != m_configurationLight)
             {
                 m_lights.Add(light);
             }
@@ -74,7 +74,7 @@ public class LanternLightsConfiguration : MonoBehaviour
                 m_lights = new List<Light>();
                 foreach (var light in GetComponentsInChildren<Light>())
                 {
-                    if (light.enabled && light != m_bodyPointLight)
+                    if (light.enabled && light != m_bodyPointLight && light != m_configurationLight)
                     {
                         m_lights.Add(light);
                     }
