@@ -25,5 +25,6 @@ public class ProjectileObstacle : MonoBehaviour
     public void SetObstacle(Vector3 obstacle)
     {
         m_obstacle = obstacle;
+        enabled = true;
     }
 }

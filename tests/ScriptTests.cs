@@ -79,6 +79,11 @@ public class ScriptTests
         Assert.True(projectile.activeSelf);
         World.Frames(1);
         Assert.False(projectile.activeSelf);
+        projectile.transform.position = Vector3.zero;
+        projectile.SetActive(true);
+        projectile.GetComponent<ProjectileObstacle>().SetObstacle(new Vector3(1, 0, 0));
+        World.Frames(6);
+        Assert.False(projectile.activeSelf);
 
         foreach ((float x, int layer) in new[] { (6f, Layers.Wall), (3f, Layers.Wall), (1.5f, Layers.Enemy) })
             SceneBuilder.Box(SceneBuilder.Child("Box", new GameObject("Holder"), new Vector3(x, 0, 0), layer), new Vector3(1, 1, 1), false);
