@@ -25,6 +25,7 @@ public class PlayerMovementController : MonoBehaviour
 
     [SerializeField]
     private FootStepSoundEffectType m_currentFootStepSoundEffectType;
+    private FootStepSoundEffectType m_playingFootStepSoundEffectType;
     enum FootStepSoundEffectType
     {
         INSIDE,
@@ -180,12 +181,13 @@ public class PlayerMovementController : MonoBehaviour
             default: currentClip = null; break;
         }
 
-        // A random clip is picked on every call. With several clips, the source restarts whenever
-        // the pick differs from the current clip, or when playback has ended.
-        if (currentClip != m_footStepAudioSource.clip || !m_footStepAudioSource.isPlaying)
+        // A random clip is picked on every call, but the source only takes it when the surface
+        // changes or playback has ended, so each clip plays out.
+        if (m_currentFootStepSoundEffectType != m_playingFootStepSoundEffectType || !m_footStepAudioSource.isPlaying)
         {
             m_footStepAudioSource.clip = currentClip;
             m_footStepAudioSource.Play();
+            m_playingFootStepSoundEffectType = m_currentFootStepSoundEffectType;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Animations;
 using Xunit;
@@ -28,6 +29,13 @@ public class PlayTests
         float x = girl.position.x;
         World.Play("frames 10");
         Assert.Equal(x, girl.position.x);
+
+        girl.GetComponent<Animator>().SetBool("IsBusy", false);
+        typeof(PlayerMovementController).GetField("m_footStepOutSideSnowClips", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(girl.GetComponent<PlayerMovementController>(), new[] { SceneBuilder.Clip("StepA", 0.5f), SceneBuilder.Clip("StepB", 0.5f) });
+        World.Play("axis Horizontal1 0", "frames 1", "axis Horizontal1 1");
+        string step = Assert.Single(Enumerable.Range(0, 20).Select(i => Line(World.Play("frames 1", "state"), "audio PeasantGirl")).Distinct());
+        Assert.StartsWith("audio PeasantGirl: Step", step);
     }
 
     [Fact]
