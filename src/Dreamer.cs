@@ -100,6 +100,14 @@ public class Dreamer : MonoBehaviour
     }
 
     /// <summary>
+    /// A dreamer destroyed before it deactivates, as when its scene unloads, leaves Instances too.
+    /// </summary>
+    private void OnDestroy()
+    {
+        ms_instances.Remove(gameObject);
+    }
+
+    /// <summary>
     /// Activates the dreamer and starts spawning nightmares.
     /// </summary>
     private void Activate()

@@ -11,8 +11,7 @@ using UnityEngine;
 public class Player : MonoBehaviour
 {
     /// <summary>
-    /// Shared by all scenes. Entries are only ever added here, so the list keeps every player
-    /// created since it was first used.
+    /// Shared by all scenes. A player is added when it wakes and removed when it is destroyed.
     /// </summary>
     private static List<Player> ms_instances = new List<Player>();
     public static List<Player> Instances
@@ -25,5 +24,10 @@ public class Player : MonoBehaviour
     private void Awake()
     {
         ms_instances.Add(this);
+    }
+
+    private void OnDestroy()
+    {
+        ms_instances.Remove(this);
     }
 }
