@@ -11,7 +11,7 @@ public class Layers : MonoBehaviour
     /// </summary>
     public static readonly int Default = LayerMask.NameToLayer("Default");
     public static readonly int TransparentFX = LayerMask.NameToLayer("TransparentFX");
-    public static readonly int IgnoreRaycast = LayerMask.NameToLayer("IgnoreRaycast");
+    public static readonly int IgnoreRaycast = LayerMask.NameToLayer("Ignore Raycast");
     public static readonly int UI = LayerMask.NameToLayer("UI");
     public static readonly int Indoor = LayerMask.NameToLayer("Indoor");
     public static readonly int Outdoor = LayerMask.NameToLayer("Outdoor");

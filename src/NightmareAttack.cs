@@ -43,10 +43,8 @@ public class NightmareAttack : MonoBehaviour
                 Lantern.Instance.GetComponent<Health>().TakeDamage(m_damage);
                 // The lantern hit is a one-time attack: the creature is removed after dealing it.
                 Destroy(this.gameObject);
-                AudioUtility.Instance.PlayRandomClip(
-                    source: m_audioSource,
-                    clips: m_onAttackAudioClips
-                );
+                // Played standalone because the creature's own AudioSource is destroyed with it.
+                AudioUtility.Instance.PlayRandomClipStandalone(m_onAttackAudioClips);
             }
         }
     }
