@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Animations;
 using Xunit;
@@ -31,8 +30,7 @@ public class PlayTests
         Assert.Equal(x, girl.position.x);
 
         girl.GetComponent<Animator>().SetBool("IsBusy", false);
-        typeof(PlayerMovementController).GetField("m_footStepOutSideSnowClips", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(girl.GetComponent<PlayerMovementController>(), new[] { SceneBuilder.Clip("StepA", 0.5f), SceneBuilder.Clip("StepB", 0.5f) });
+        SceneBuilder.Set(girl.GetComponent<PlayerMovementController>(), "m_footStepOutSideSnowClips", new[] { SceneBuilder.Clip("StepA", 0.5f), SceneBuilder.Clip("StepB", 0.5f) });
         World.Play("axis Horizontal1 0", "frames 1", "axis Horizontal1 1");
         string step = Assert.Single(Enumerable.Range(0, 20).Select(i => Line(World.Play("frames 1", "state"), "audio PeasantGirl")).Distinct());
         Assert.StartsWith("audio PeasantGirl: Step", step);
