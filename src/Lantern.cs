@@ -133,9 +133,9 @@ public class Lantern : MonoBehaviour
     private void OnDeath(Damage damage)
     {
         // Lays the dead lantern on its side just above the ground.
-        Quaternion noHealth45RotationX = Quaternion.Euler(90, 120, 0);
-        Vector3 noHealth45PosY = new Vector3(transform.position.x, 0.5f, transform.position.z);
-        transform.SetPositionAndRotation(noHealth45PosY, noHealth45RotationX);
+        Quaternion noHealthRotation = Quaternion.Euler(90, 120, 0);
+        Vector3 noHealthPosition = new Vector3(transform.position.x, 0.5f, transform.position.z);
+        transform.SetPositionAndRotation(noHealthPosition, noHealthRotation);
         AudioUtility.Instance.PlayClip(m_audioSource, m_onHitAudioClip);
         AudioUtility.Instance.PlayClipStandalone(m_onDeathAudioClip);
     }

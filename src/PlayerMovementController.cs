@@ -136,7 +136,7 @@ public class PlayerMovementController : MonoBehaviour
         string[] joystickNames = Input.GetJoystickNames();
         // Disconnected pads can leave empty names in the list, so only non-empty names are
         // counted.
-        return joystickNames.Length == 0 ? 0 : joystickNames.Count(tmp => !string.IsNullOrEmpty(tmp));
+        return joystickNames.Length == 0 ? 0 : joystickNames.Count(joystickName => !string.IsNullOrEmpty(joystickName));
     }
 
     private void OnTriggerStay(Collider collider)
