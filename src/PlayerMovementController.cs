@@ -109,7 +109,7 @@ public class PlayerMovementController : MonoBehaviour
         // Atan2(x, z) in degrees gives the yaw: stick right (1, 0) gives 90.
         if (Math.Abs(turnHorizontal) > 0.01f || Math.Abs(turnVertical) > 0.01f)
         {
-            float angle = Mathf.Atan2(turnHorizontal, turnVertical) * 180 / Mathf.PI;
+            float angle = Mathf.Atan2(turnHorizontal, turnVertical) * Mathf.Rad2Deg;
             transform.localEulerAngles = new Vector3(0, angle, 0);
         }
     }
