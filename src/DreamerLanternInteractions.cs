@@ -104,8 +104,7 @@ public class DreamerLanternInteractions : MonoBehaviour
             // Progress is time-based and clamped to [0,1]; e.g. with duration 4 and 1 second left
             // it is 0.75.
             m_animationAdvancement = Mathf.Clamp(1f - (animationToGrayEnd - Time.time) / m_onDropLanternEventAnimationDuration, 0f, 1f);
-            var spotAngle = Mathf.Lerp(m_initialLightSpotAngle, 0f, m_animationAdvancement);
-            m_light.spotAngle = spotAngle;
+            m_light.spotAngle = Mathf.Lerp(m_initialLightSpotAngle, 0f, m_animationAdvancement);
             yield return new WaitForFixedUpdate();
         }
 
@@ -128,8 +127,7 @@ public class DreamerLanternInteractions : MonoBehaviour
         while (m_animationAdvancement < 1f)
         {
             m_animationAdvancement = Mathf.Clamp(1f - (animationToGrayEnd - Time.time) / m_onDropLanternEventAnimationDuration, 0f, 1f);
-            var spotAngle = Mathf.Lerp(0f, m_initialLightSpotAngle, m_animationAdvancement);
-            m_light.spotAngle = spotAngle;
+            m_light.spotAngle = Mathf.Lerp(0f, m_initialLightSpotAngle, m_animationAdvancement);
             yield return new WaitForFixedUpdate();
         }
     }

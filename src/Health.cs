@@ -18,7 +18,7 @@ public class Health : MonoBehaviour
     /// <summary>
     /// A MaxHealthPoints of zero yields infinity or NaN.
     /// </summary>
-    public float PercentageHealth { get { return (float)HealthPoints / (float)MaxHealthPoints; } }
+    public float PercentageHealth { get { return (float)HealthPoints / MaxHealthPoints; } }
 
     public delegate void OnDamageTakenDelegate(Damage damage);
     public delegate void OnDeathDelegate(Damage damage);

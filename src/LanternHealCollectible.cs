@@ -8,8 +8,7 @@ public class LanternHealCollectible : Collectible
     public override void Collect(GameObject actor)
     {
         // Heals the single lantern, whichever actor collected the item.
-        Component lantern = Lantern.Instance;
-        Health lanternHealth = lantern.GetComponent<Health>();
+        Health lanternHealth = Lantern.Instance.GetComponent<Health>();
         lanternHealth.Heal(m_healthPoints);
     }
 }

@@ -65,8 +65,7 @@ public class Nightmare : MonoBehaviour
 
             float xOffset = Random.Range(-0.8f, 0.8f);
             float yOffset = Random.Range(-0.8f, 0.8f);
-            var hitFXPosition = transform.position + Vector3.forward * xOffset + Vector3.up * yOffset;
-            hitFX.transform.position = hitFXPosition;
+            hitFX.transform.position = transform.position + Vector3.forward * xOffset + Vector3.up * yOffset;
 
             // A stun already running blocks a second one, so overlapping hits cannot stack
             // knock-back.

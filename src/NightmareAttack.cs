@@ -28,7 +28,7 @@ public class NightmareAttack : MonoBehaviour
         if (m_lastAttackTime + m_attackDelay < Time.time) {
             // While the lantern is carried only the carrier is hurt; when it lies on the ground
             // the creature spends itself on the lantern.
-            if (Lantern.Instance.GetComponent<Lantern>().IsBeingCarried) {
+            if (Lantern.Instance.IsBeingCarried) {
                 if (collider.gameObject.layer.Equals(Layers.PlayerInteractionArea)) {
                     // The interaction area is a child of the player, so the Player root is looked
                     // up to reach its Health.

@@ -26,7 +26,7 @@ public class PlayerLanternInteractions : MonoBehaviour
         m_animator = GetComponent<Animator>();
         // Lantern.Instance must exist when Start runs. Its Lantern component is cached for every
         // grab and drop.
-        m_lantern = Lantern.Instance.GetComponent<Lantern>();
+        m_lantern = Lantern.Instance;
         m_isCarryingLantern = false;
     }
 

@@ -60,10 +60,6 @@ public class RaycastUtility
         if (hits.Length > 0)
         {
             float closestDistance = Mathf.Infinity;
-            RaycastHit closestHit = new RaycastHit
-            {
-                distance = Mathf.Infinity
-            };
 
             // Any hit on the layer returns true at once, since the first match is always closer
             // than infinity.
